@@ -1,0 +1,8 @@
+namespace Torvonix.Core.Controls.PageObjects.Components
+{
+    public class MatrixColumnGroup
+    {
+        public string Title { get; set; }
+        public string[] ChildColumns { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using OpenQA.Selenium;
+
+namespace Torvonix.Core.Shell.PageObjects.Components
+{
+    public enum ToastType
+    {
+        Error,
+        Success,
+        Info,
+        Warning
+    }
+}

@@ -1,0 +1,11 @@
+namespace Torvonix.Core.Controls.PageObjects.Components
+{
+    public interface IWizard
+    {
+        #region Properties
+
+        Wizard Wizard { get; }
+
+        #endregion
+    }
+}
