@@ -315,7 +315,10 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 editableElementFocused = true;
             }
 
-            return Driver.FindElement(By.TagName("body"));
+            // The keys only reach the editable body once its frame has the focus.
+            IWebElement body = Driver.FindElement(By.TagName("body"));
+            ((IJavaScriptExecutor)Driver).ExecuteScript("arguments[0].focus()", body);
+            return body;
         }
 
         /// <summary>
