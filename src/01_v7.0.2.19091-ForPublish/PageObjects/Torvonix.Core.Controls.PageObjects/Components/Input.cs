@@ -47,7 +47,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             {
                 Type type = null;
 
-                if (IsTypeInput && IsEnabled)
+                if (!IsTypeInput || IsEnabled)
                 {
                     type = GetPageObjectTypeFromType(typeof(T), RootElement);
                 }
