@@ -120,6 +120,8 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             try
             {
+                if (typeof(T) == typeof(Uri))
+                    return (T)(object)new Uri((string)value, UriKind.RelativeOrAbsolute);
                 return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
             }
             catch
