@@ -24,6 +24,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             }
             set
             {
+                this.RootElement.FindElement(By.CssSelector("input")).Clear();
                 this.RootElement.FindElement(By.CssSelector("input")).SendKeys(value.ToString());
             }
         }
@@ -39,6 +40,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             }
             set
             {
+                this.RootElement.FindElement(By.CssSelector("input[data-value='YCoordinate']")).Clear();
                 this.RootElement.FindElement(By.CssSelector("input[data-value='YCoordinate']")).SendKeys(value.ToString());
             }
         }
