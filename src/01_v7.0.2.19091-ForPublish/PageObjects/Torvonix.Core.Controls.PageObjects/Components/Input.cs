@@ -47,7 +47,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             {
                 Type type = null;
 
-                if (IsTypeInput && IsEnabled)
+                if (!IsTypeInput || IsEnabled)
                 {
                     type = GetPageObjectTypeFromType(typeof(T), RootElement);
                 }
@@ -120,6 +120,8 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             try
             {
+                if (typeof(T) == typeof(Uri))
+                    return (T)(object)new Uri((string)value, UriKind.RelativeOrAbsolute);
                 return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
             }
             catch
