@@ -38,7 +38,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 /* In case the culture is set to en-US we need to switch to invariant culture formatting in order
                  * to allow filling out the date and time without specifying date formatting placement and single character format 
                  * of AM or PM since it's both valid. */
-                if (CultureInfo.DefaultThreadCurrentCulture.ToString().Equals("en-US"))
+                if (CultureInfo.DefaultThreadCurrentCulture?.ToString() == "en-US")
                     SetDate(value.ToString("MM/dd/yyyy hh:mm tt"));
                 else
                     SetDate(value.ToString("G"));
