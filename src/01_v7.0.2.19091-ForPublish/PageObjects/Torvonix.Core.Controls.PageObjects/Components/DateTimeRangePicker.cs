@@ -43,7 +43,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 
             DateTime searchDate = new DateTime(year, month, day);
 
-            while (searchDate >= startDate && searchDate <= endDate)
+            while (searchDate < startDate || searchDate > endDate)
             {
                 start = RootElement.FindElement(By.CssSelector(".torvonix-core-controls-dateTimeRangePicker-spinner-content-medium")).GetAttribute("data-start");
                 end = RootElement.FindElement(By.CssSelector(".torvonix-core-controls-dateTimeRangePicker-spinner-content-medium")).GetAttribute("data-end");
@@ -51,9 +51,9 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 startDate = new DateTime(1970, 1, 1).AddMilliseconds(Double.Parse(start));
                 endDate = new DateTime(1970, 1, 1).AddMilliseconds(Double.Parse(end));
 
-                if (searchDate > endDate)
+                if (searchDate < startDate)
                     Click(RootElement.FindElement(By.CssSelector(".icon-core-st-sm-previous")));
-                else
+                else if (searchDate > endDate)
                     Click(RootElement.FindElement(By.CssSelector(".icon-core-st-sm-next")));
             }
         }
