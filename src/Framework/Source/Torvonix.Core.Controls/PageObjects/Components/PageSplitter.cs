@@ -81,7 +81,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var actions = new Actions(Driver);
             actions.ClickAndHold(GetSplitBar(index))
                    .MoveByOffset(offsetX, offsetY).Release().Build().Perform();
-            actions.MoveByOffset(-30, 0).Build().Perform();
+            new Actions(Driver).MoveByOffset(-30, 0).Build().Perform();
             if (ElementExistsInDom(By.CssSelector(".k-ghost-splitbar")))
             {
                 WaitForDisappear(By.CssSelector(".k-ghost-splitbar"));
