@@ -99,7 +99,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// </summary>
         public void ScrollToSection()
         {
-            ((IJavaScriptExecutor)Driver).ExecuteScript("document.getElementsByTagName('torvonix-core-controls-page-sections')[0].scrollTo(0," + RootElement.Location.Y + ");");
+            ((IJavaScriptExecutor)Driver).ExecuteScript("document.getElementsByTagName('torvonix-core-controls-page-sections')[0].scrollBy(0," + RootElement.Location.Y + ");");
         }
     }
 }
