@@ -16,7 +16,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             {
                 if (!IsCommentAreaOpen())
                     ToggleCommentArea();
-                var text = this.RootElement.FindElement(By.CssSelector("torvonix-core-controls-panelbar-body textarea")).Text;
+                var text = this.RootElement.FindElement(By.CssSelector("torvonix-core-controls-panelbar-body textarea")).GetAttribute("value");
                 ToggleCommentArea();
                 return text;
             }
