@@ -16,7 +16,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 
         public Dialog Dialog { get => CreatePageObject<Dialog>(Driver); }
 
-        public new string Text {
+        public override string Text {
             get
             {
                 var textArea = Dialog.RootElement.FindElement(By.CssSelector("textarea"));

@@ -10,7 +10,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         }
 
         public static string Selector => "torvonix-core-controls-comments";
-        public string Text
+        public virtual string Text
         {
             get
             {
