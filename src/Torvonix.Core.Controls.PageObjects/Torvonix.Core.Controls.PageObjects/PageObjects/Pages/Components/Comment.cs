@@ -10,13 +10,13 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         }
 
         public static string Selector => "torvonix-core-controls-comments";
-        public string Text
+        public virtual string Text
         {
             get
             {
                 if (!IsCommentAreaOpen())
                     ToggleCommentArea();
-                var text = this.RootElement.FindElement(By.CssSelector("torvonix-core-controls-panelbar-body textarea")).Text;
+                var text = this.RootElement.FindElement(By.CssSelector("torvonix-core-controls-panelbar-body textarea")).GetAttribute("value");
                 ToggleCommentArea();
                 return text;
             }
