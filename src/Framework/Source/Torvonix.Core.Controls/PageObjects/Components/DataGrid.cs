@@ -173,7 +173,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             for (var index = 0; index < rows.Length; index++)
             {
                 IWebElement checkbox = null;
-                var i = index + 1;
+                var i = rows[index] + 1;
                 WaitFor(_ => {
                     try
                     {
