@@ -219,7 +219,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             {
                 tableIndex = 1;
             }
-            return RootElement.FindElement(By.XPath($"(((//thead)[{tableIndex}])//th)[{index}]")).GetAttribute("data-title");
+            return RootElement.FindElement(By.XPath($"(((.//thead)[{tableIndex}])//th)[{index}]")).GetAttribute("data-title");
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var totalRecords = TotalColumnsByTable(tableIndex);
             for (var i = 1; i <= totalRecords; i++)
             {
-                var headerTitle = RootElement.FindElement(By.XPath($"(((//thead)[{tableIndex}])//th)[{i}]")).GetAttribute("data-title");
+                var headerTitle = RootElement.FindElement(By.XPath($"(((.//thead)[{tableIndex}])//th)[{i}]")).GetAttribute("data-title");
                 if (headerTitle == headerTitleToFind)
                 {
                     columnIndex = i;
