@@ -378,10 +378,10 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             var nextPageButton = RootElement
                 .FindElements(By.CssSelector("div.k-pager-wrap > a.k-link")).ToList();
-            if (nextPageButton.Count >= 1)
+            if (nextPageButton.Count >= 3)
             {
                 var nextPageButtonReadOnly = new ReadOnlyCollection<IWebElement>(nextPageButton);
-                nextPageButtonReadOnly[0].Click();
+                nextPageButtonReadOnly[2].Click();
                 return true;
             }
             return false;
