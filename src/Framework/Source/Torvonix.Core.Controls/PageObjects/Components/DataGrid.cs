@@ -173,7 +173,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             for (var index = 0; index < rows.Length; index++)
             {
                 IWebElement checkbox = null;
-                var i = index + 1;
+                var i = rows[index] + 1;
                 WaitFor(_ => {
                     try
                     {
@@ -219,7 +219,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             {
                 tableIndex = 1;
             }
-            return RootElement.FindElement(By.XPath($"(((//thead)[{tableIndex}])//th)[{index}]")).GetAttribute("data-title");
+            return RootElement.FindElement(By.XPath($"(((.//thead)[{tableIndex}])//th)[{index}]")).GetAttribute("data-title");
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var totalRecords = TotalColumnsByTable(tableIndex);
             for (var i = 1; i <= totalRecords; i++)
             {
-                var headerTitle = RootElement.FindElement(By.XPath($"(((//thead)[{tableIndex}])//th)[{i}]")).GetAttribute("data-title");
+                var headerTitle = RootElement.FindElement(By.XPath($"(((.//thead)[{tableIndex}])//th)[{i}]")).GetAttribute("data-title");
                 if (headerTitle == headerTitleToFind)
                 {
                     columnIndex = i;
@@ -378,10 +378,10 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             var nextPageButton = RootElement
                 .FindElements(By.CssSelector("div.k-pager-wrap > a.k-link")).ToList();
-            if (nextPageButton.Count >= 1)
+            if (nextPageButton.Count >= 3)
             {
                 var nextPageButtonReadOnly = new ReadOnlyCollection<IWebElement>(nextPageButton);
-                nextPageButtonReadOnly[0].Click();
+                nextPageButtonReadOnly[2].Click();
                 return true;
             }
             return false;
