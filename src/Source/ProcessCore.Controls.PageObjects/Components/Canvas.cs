@@ -140,7 +140,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <returns>The point for the given percentage of the size.</returns>
         private int getPointByPercentage(float percentage, int size)
         {
-            return (int)((percentage < 0 ? 0 : percentage > 1 ? 1 : percentage) * size);
+            return System.Math.Min((int)((percentage < 0 ? 0 : percentage > 1 ? 1 : percentage) * size), size - 1);
         }
     }
 }
