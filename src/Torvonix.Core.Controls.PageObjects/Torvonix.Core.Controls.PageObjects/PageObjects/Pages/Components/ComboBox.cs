@@ -106,7 +106,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 this.WaitFor<bool>(driver =>
                     {
                         Click(DropDownArrow);
-                        return Input.GetAttribute("aria-expanded") == "true";
+                        return Input.GetAttribute("aria-expanded") == "false";
                     });
             }
         }
