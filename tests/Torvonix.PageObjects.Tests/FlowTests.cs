@@ -118,6 +118,7 @@ namespace Torvonix.PageObjects.Tests
         {
             var wizard = new Wizard(browser.Context(Wizard.Selector));
 
+            wizard.Comment.Text = "Pallet 4 recounted";
             wizard.Comment.Text = "Checked by the night shift";
 
             Assert.False(wizard.Comment.IsCommentAreaOpen());
@@ -129,6 +130,7 @@ namespace Torvonix.PageObjects.Tests
         {
             var view = new ExecutionView(browser.Context(ExecutionView.Selector));
 
+            view.Comment.Text = "Pallet 4 recounted";
             view.Comment.Text = "Run after the update";
             Assert.Equal(0, OpenDialogs);
 

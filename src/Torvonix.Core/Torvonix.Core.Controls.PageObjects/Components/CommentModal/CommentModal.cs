@@ -28,6 +28,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             }
             set
             {
+                Dialog.RootElement.FindElement(By.CssSelector("textarea")).Clear();
                 Dialog.RootElement.FindElement(By.CssSelector("textarea")).SendKeys(value);
                 CloseDialog();
             }

@@ -25,6 +25,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             {
                 if (!IsCommentAreaOpen())
                     ToggleCommentArea();
+                this.RootElement.FindElement(By.CssSelector("torvonix-core-controls-panelbar-body textarea")).Clear();
                 this.RootElement.FindElement(By.CssSelector("torvonix-core-controls-panelbar-body textarea")).SendKeys(value);
                 ToggleCommentArea();
             }
