@@ -225,7 +225,7 @@ namespace Torvonix.PageObjects.Tests
 
             Assert.Equal(new[] { "Name", "Owner", "Id" }, Enumerable.Range(0, tab.ColumnView.NumberOfRows).Select(i => tab.ColumnView.GetRow(0, i).Label));
             Assert.Equal("Id", tab.ListView.GetTitleByIndexFromSelectedItems(2));
-            Assert.True(wizard.ClickButton(waitForResult: false));
+            Assert.True(wizard.ClickButton());
             Assert.Equal(4, grid.TotalVisibleColumns());
             Assert.Contains("display: none", grid.RootElement.FindElement(By.CssSelector("th[data-title='Status']")).GetAttribute("style"));
         }
