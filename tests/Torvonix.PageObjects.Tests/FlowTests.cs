@@ -38,6 +38,8 @@ namespace Torvonix.PageObjects.Tests
             Assert.Equal("Create a station", wizard.WizardHeader.Title);
             Assert.Equal(new[] { StateType.DONE, StateType.SELECTED, StateType.NOTDONE }, wizard.Steps.Items.Select(item => item.State));
             Assert.NotNull(wizard.GetStepByAttr("step-id", "details"));
+            wizard.PanelBar.Open();
+            Assert.True(wizard.WaitForExpanderToOpen());
             Assert.True(wizard.ClickFinishButtonAndWaitForResult());
             Assert.False(wizard.RootElement.Displayed);
         }
@@ -47,8 +49,12 @@ namespace Torvonix.PageObjects.Tests
         {
             var wizard = new Wizard(browser.Context(Wizard.Selector, 1));
 
+            Assert.True(wizard.ClickOptions());
+            Assert.True(Find(".pageGrid-options").Displayed);
             Assert.True(wizard.ClickFinishButtonAndWaitForResult(ResultType.OpenNewTab));
             Assert.Equal("Report R-1 created", wizard.GetResultMessage());
+            wizard.ClickCloseButton();
+            Assert.False(wizard.RootElement.Displayed);
 
             browser.Open("flows.html");
             ChooseTheErrorPath();
