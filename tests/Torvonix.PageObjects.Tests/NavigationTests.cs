@@ -36,6 +36,9 @@ namespace Torvonix.PageObjects.Tests
             Assert.Equal(new[] { "Cell 1", "Cell 2" }, Labels(view, 2));
             Assert.Equal("1", view.GetRowByLabel(0, "Plant B").Value);
             Assert.Equal("3 items", view.GetFooter());
+
+            view.GetRow(2, 0).ClickActionButton();
+            Assert.Equal("Cell 1", view.GetColumn(3).Title);
         }
 
         [Fact]
@@ -95,6 +98,26 @@ namespace Torvonix.PageObjects.Tests
             ColumnViewRow byName = view.GetColumn(0).GetColumnViewRow("Plant B");
             Assert.Equal("Plant B", byName.Label);
             Assert.False(byName.IsSelected);
+            Assert.True(byName.HasAction("arrow-right"));
+            Assert.False(byName.HasAction("edit"));
+        }
+
+        [Fact]
+        public void ColumnViewRowsSelectByTheirCheckBoxAndRemoveThemselves()
+        {
+            ColumnView view = ColumnView;
+            view.SelectRow(0, 0);
+            view.SelectRow(1, 0);
+            view.SelectRow(2, 0);
+            Assert.False(view.GetRow(3, 0).IsReadonly);
+            Assert.True(view.GetRow(3, 1).IsReadonly);
+
+            view.GetRow(3, 0).SelectCheckBox();
+            Assert.True(view.GetRow(3, 0).IsSelected);
+            Assert.False(view.GetRow(3, 1).IsSelected);
+
+            view.GetRow(3, 0).ClickRemoveButton();
+            Assert.Equal(new[] { "Robot 2" }, Labels(view, 3));
         }
 
         [Fact]
@@ -216,6 +239,19 @@ namespace Torvonix.PageObjects.Tests
             view.UnselectItem(0);
             Assert.Equal("Pump 1", view.NotSelectedItems.Single().FindElement(By.CssSelector(".entity-title")).Text);
             Assert.False(view.GetSelectAllValue());
+        }
+
+        [Fact]
+        public void ListViewResetsItsSearchToShowEveryItem()
+        {
+            var view = new ListView(browser.Context(ListView.Selector));
+            IWebElement search = browser.Driver.FindElement(By.CssSelector("torvonix-core-controls-list-view input"));
+            search.SendKeys("pump");
+            Assert.Equal(2, view.GetItems().Count(item => item.Displayed));
+
+            view.ResetSearch();
+            Assert.Equal(3, view.GetItems().Count(item => item.Displayed));
+            Assert.Equal("", search.GetAttribute("value"));
         }
 
         [Fact]
