@@ -107,13 +107,16 @@ namespace Torvonix.PageObjects.Tests
             widget.CollapseActionBar();
             bool widgetCollapsed = widget.IsActionBarCollapsed();
             widget.ExpandActionBar();
+            bool widgetExpanded = !widget.IsActionBarCollapsed();
+            widget.MoreOptions.Select("Collapse panel");
 
             Assert.Equal(("icon-core-orders", "Orders", "All open orders"), (page.PageIcon, page.PageLabel, page.PageSublabel));
             Assert.Equal(("icon-core-chart", "Sales", "This week"), (widget.IconClass, widget.Title, widget.Subtitle));
             Assert.True(pageCollapsed);
             Assert.False(page.IsActionBarCollapsed);
             Assert.True(widgetCollapsed);
-            Assert.False(widget.IsActionBarCollapsed());
+            Assert.True(widgetExpanded);
+            Assert.True(widget.IsActionBarCollapsed());
             Assert.True(page.ActionBar.Buttons.ContainsKey("save"));
             Assert.Equal(new[] { "sales-export" }, widget.Elements<ActionButton>(ActionButton.Selector).Select(button => button.ButtonId));
         }
