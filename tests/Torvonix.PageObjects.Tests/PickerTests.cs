@@ -39,11 +39,14 @@ namespace Torvonix.PageObjects.Tests
         {
             var date = new DateTimePicker(browser.Context(DateTimePicker.Selector));
             var duration = new TimeSpanPicker(browser.Context(TimeSpanPicker.Selector));
+            var input = new Input<DateTime>(browser.Context(Input<DateTime>.Selector));
 
             date.Value = new DateTime(2024, 1, 15, 14, 30, 0);
             duration.Value = new TimeSpan(2, 3, 4, 5);
 
-            Assert.Equal(new DateTime(2024, 1, 15, 14, 30, 0), date.Value);
+            Assert.Equal(new DateTime(2024, 1, 15, 14, 30, 0), input.Value);
+            input.Value = new DateTime(2024, 2, 29, 9, 5, 0);
+            Assert.Equal(new DateTime(2024, 2, 29, 9, 5, 0), date.Value);
             Assert.Equal(new TimeSpan(2, 3, 4, 5), duration.Value);
             Assert.Equal("2.03:04:05", browser.Driver.FindElement(By.CssSelector("#duration input")).GetAttribute("value"));
         }
