@@ -196,10 +196,12 @@ namespace Torvonix.PageObjects.Tests
             quantity.Value = 50;
             Assert.False(weight.IsValueValid());
             Assert.True(quantity.IsValueValid());
+            Assert.False(quantity.PopOverResultMessage.HasErrors());
 
             quantity.IncrementValue();
             Assert.Equal(55, quantity.Value);
             Assert.False(quantity.IsValueValid());
+            Assert.True(quantity.PopOverResultMessage.HasErrors());
         }
 
         [Fact]
