@@ -40,8 +40,13 @@ namespace Torvonix.PageObjects.Tests
             Assert.NotNull(wizard.GetStepByAttr("step-id", "details"));
             wizard.PanelBar.Open();
             Assert.True(wizard.WaitForExpanderToOpen());
+            Assert.NotNull(wizard.IsStepDisplayed("details"));
+            Assert.Null(wizard.IsStepDisplayed("summary", 1));
+
+            wizard.LastCreateEditStep = "details";
             Assert.True(wizard.ClickFinishButtonAndWaitForResult());
             Assert.False(wizard.RootElement.Displayed);
+            Assert.Equal(new[] { StateType.DONE, StateType.DONE, StateType.SELECTED }, wizard.Steps.Items.Select(item => item.State));
         }
 
         [Fact]
@@ -219,6 +224,9 @@ namespace Torvonix.PageObjects.Tests
             Assert.True(messages.HasInformation());
             Assert.False(messages.HasErrors());
             Assert.True(messages.IsMobile);
+
+            var help = new PopOver(browser.Context("#report-wizard " + PopOver.Selector));
+            Assert.Throws<WebDriverTimeoutException>(() => help.Title);
         }
     }
 }

@@ -2,6 +2,7 @@ namespace Torvonix.PageObjects.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using OpenQA.Selenium;
     using Torvonix.Core.Controls.PageObjects.Components;
     using Torvonix.Core.PageObjects;
@@ -202,6 +203,27 @@ namespace Torvonix.PageObjects.Tests
             Assert.Equal(55, quantity.Value);
             Assert.False(quantity.IsValueValid());
             Assert.True(quantity.PopOverResultMessage.HasErrors());
+        }
+
+        [Fact]
+        public void ADecimalSpinnerReadsAndStepsItsValueOnAMachineWithACommaDecimalSeparator()
+        {
+            var weight = new Spinner<decimal>(Context(Spinner<decimal>.Selector, "weight"));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+
+                Assert.Equal(1.5m, weight.Value);
+                weight.IncrementValue();
+
+                Assert.Equal("1.75", Attribute("#weight input", "value"));
+                Assert.Equal(1.75m, weight.Value);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

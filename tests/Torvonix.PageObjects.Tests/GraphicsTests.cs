@@ -4,6 +4,7 @@ namespace Torvonix.PageObjects.Tests
     using System.Drawing;
     using System.Linq;
     using OpenQA.Selenium;
+    using OpenQA.Selenium.Interactions;
     using Torvonix.Core.Controls.PageObjects.Components;
     using Xunit;
 
@@ -57,6 +58,19 @@ namespace Torvonix.PageObjects.Tests
 
             editor.RemoveLink("n1.out-n2.in");
             Assert.Equal(0, Count("circle[data-link-id]"));
+        }
+
+        [Fact]
+        public void ClickingTheNodeEditorClosesTheOpenLinkMenu()
+        {
+            var editor = new NodeEditor<SimpleGraphNode>(browser.Context(NodeEditor<SimpleGraphNode>.Selector));
+            new Actions(browser.Driver).ContextClick(Find("circle[data-link-id='n1.out-n2.in']")).Perform();
+            Assert.True(Find(".link-menu").Displayed);
+
+            Assert.Equal(editor.RootElement, editor.Click());
+
+            Assert.False(Find(".link-menu").Displayed);
+            Assert.Equal(1, Count("circle[data-link-id]"));
         }
 
         [Fact]
@@ -135,9 +149,8 @@ namespace Torvonix.PageObjects.Tests
             Assert.True(definition.Equals(new RealTimeChartDefinition
             {
                 showCaption = true, showAxesLabels = true, xAxisRangeInMillis = 60000, xAxisStepCount = 6, xAxisTimeStepInMillis = 10000,
-                xAxisTickInterval = 2, xAxisTicks = 3, xAxisDateTimeFormat = "HH:mm:ss", yAxisMin = 0, yAxisMax = 100, yAxisStepCount = 5, yAxisValueStep = 20
+                xAxisTickInterval = 2, xAxisTicks = 3, xAxisDateTimeFormat = "HH:mm:ss", yAxisMin = 0, yAxisMax = 100, yAxisStepCount = 5, yAxisValueStep = 20, yAxisUnits = "%"
             }));
-            Assert.Equal("%", definition.yAxisUnits);
             Assert.Equal(new[] { "CPU", "Memory" }, chart.Series.Keys);
             Assert.Equal(42.5, chart.Series["CPU"].lastValue);
             Assert.Equal("#14a9fa", chart.Series["Memory"].color);
@@ -173,13 +186,13 @@ namespace Torvonix.PageObjects.Tests
             var matrix = new Matrix(browser.Context(Matrix.Selector));
 
             Assert.Equal("Skills", matrix.Title);
-            Assert.Equal(new[] { "2023:H1,H2", "2024:H1" }, matrix.Columns.Select(group => group.Key + ":" + string.Join(",", group.Value)));
-            Assert.Equal(new[] { "2023:H1,H2", "2024:H1" }, matrix.GetMatrixColumnGroups().Select(group => group.Title + ":" + string.Join(",", group.ChildColumns)));
+            Assert.Equal(new[] { "2023:H1,H2", "2024:H1", ":Avg" }, matrix.Columns.Select(group => group.Key + ":" + string.Join(",", group.Value)));
+            Assert.Equal(new[] { "2023:H1,H2", "2024:H1", ":Avg" }, matrix.GetMatrixColumnGroups().Select(group => group.Title + ":" + string.Join(",", group.ChildColumns)));
             Assert.Equal(new[] { "Ann", "Bob", "Cid" }, (string[])matrix.GetMatrixRows(onlyGetLabels: true));
             Assert.Equal(3, ((ReadOnlyCollection<IWebElement>)matrix.GetMatrixRows()).Count);
             Assert.Equal(new[] { "Team A:Ann,Bob", "Team B:Cid" }, matrix.GetMatrixRowGroups().Select(group => group.Title + ":" + string.Join(",", group.ChildRows)));
             Assert.Equal(2, matrix.GetMatrixMainRows().Count);
-            Assert.Equal(new[] { "345", "223", "544" }, matrix.GetMatrixCells().Select(row => string.Concat(row.Select(cell => cell.Text))));
+            Assert.Equal(new[] { "3454", "2232", "5444" }, matrix.GetMatrixCells().Select(row => string.Concat(row.Select(cell => cell.Text))));
         }
 
         [Fact]
@@ -193,7 +206,7 @@ namespace Torvonix.PageObjects.Tests
 
             matrix.GetRowMoreOptions(1).Select("Delete");
             Assert.Equal(new[] { "Ann", "Cid" }, (string[])matrix.GetMatrixRows(onlyGetLabels: true));
-            Assert.Equal(new[] { "345", "544" }, matrix.GetMatrixCells().Select(row => string.Concat(row.Select(cell => cell.Text))));
+            Assert.Equal(new[] { "3454", "5444" }, matrix.GetMatrixCells().Select(row => string.Concat(row.Select(cell => cell.Text))));
 
             matrix.GetRowGroupMoreOptions(0).Select("Collapse");
             Assert.False(Find(".matrix-collapsible-rows-container").Displayed);

@@ -151,6 +151,18 @@ namespace Torvonix.PageObjects.Tests
         }
 
         [Fact]
+        public void DataGridWithALockedColumnReadsTheRowsOfEachOfItsTables()
+        {
+            var shifts = new DataGrid(browser.Context("#shifts"));
+
+            Assert.Equal(3, shifts.TotalVisibleRecordsByTable(1));
+            Assert.Equal(3, shifts.TotalVisibleRecordsByTable(2));
+            Assert.Equal("L-3", shifts.GetRow(3).GetColumn(1).Text);
+            Assert.Equal("carla", shifts.GetRow(3, 2).GetColumn(2).Text);
+            Assert.Equal(2, shifts.FindRowByCellText(1, "Evening", CellText, 2));
+        }
+
+        [Fact]
         public void SlidingGridDrillsIntoChildrenAndBack()
         {
             var grid = new SlidingGrid(browser.Context(SlidingGrid.Selector));

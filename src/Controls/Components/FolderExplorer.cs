@@ -43,7 +43,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 
         public string GetCurrentParentFolder(int columnIndex)
         {
-            return GetCurrentFolders(columnIndex).FirstOrDefault().Label;
+            return GetCurrentFolders(columnIndex).FirstOrDefault()?.Label;
         }
 
         public void SelectFolder(int columnIndex, string folderName)

@@ -2,6 +2,7 @@ using Torvonix.Core.PageObjects;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Interactions;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 
@@ -23,7 +24,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             get
             {
-                var root = RootElement.FindElement(By.CssSelector("div[class='torvonix-core-controls-timeline-main-container'"));
+                var root = RootElement.FindElement(By.CssSelector("div[class='torvonix-core-controls-timeline-main-container']"));
                 if (root != null)
                 {
                     var year = Convert.ToInt32(root.GetAttribute("from-year"));
@@ -41,7 +42,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             get
             {
-                var root = RootElement.FindElement(By.CssSelector("div[class='torvonix-core-controls-timeline-main-container'"));
+                var root = RootElement.FindElement(By.CssSelector("div[class='torvonix-core-controls-timeline-main-container']"));
                 if (root != null)
                 {
                     var year = Convert.ToInt32(root.GetAttribute("to-year"));
@@ -62,7 +63,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             
             if (ticks.Count > 1)
             {
-                var number  = Convert.ToDouble(ticks[1].GetCssValue("left").Replace("px", ""));
+                var number  = Convert.ToDouble(ticks[1].GetCssValue("left").Replace("px", ""), CultureInfo.InvariantCulture);
                 StepLength = (int) Math.Round(number);
             }
         }

@@ -33,7 +33,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components {
         {
             get
             {
-                return RootElement.FindElement(By.CssSelector("div[data-value")).GetAttribute("data-value");
+                return RootElement.FindElement(By.CssSelector("div[data-value]")).GetAttribute("data-value");
             }
         }
 

@@ -122,7 +122,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                         var serieDetail = new RealTimeChartSerieDetail {
                             color = el.GetAttribute(Attrs["color"]),
                         };
-                        IWebElement colorEl = el.FindElement(By.CssSelector("div.color"));
+                        IWebElement colorEl = FunctionUtil.GetElementOrNull(el, By.CssSelector("div.color"));
                         if (colorEl != null)
                         {
                             serieDetail.lastValue = double.Parse(colorEl.Text);
@@ -171,7 +171,8 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 a.yAxisMin == yAxisMin &&
                 a.yAxisMax == yAxisMax &&
                 a.yAxisStepCount == yAxisStepCount &&
-                a.yAxisValueStep == yAxisValueStep;
+                a.yAxisValueStep == yAxisValueStep &&
+                a.yAxisUnits == yAxisUnits;
         }
     }
 

@@ -73,7 +73,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             Click(RootElement.FindElement(By.CssSelector("span > i.icon-core-st-sm-calendar")));
             WebDriverWait wait = new WebDriverWait(Driver, DefaultTimeout);
-            Click(wait.Until(Driver => Driver.FindElements(By.CssSelector(".bootstrap-datetimepicker-widget td[class='day']"))[0]));
+            Click(wait.Until(Driver => Driver.FindElement(By.CssSelector(".bootstrap-datetimepicker-widget td[class='day']"))));
             Click(RootElement.FindElement(By.CssSelector("input")));
         }
         /// <summary>

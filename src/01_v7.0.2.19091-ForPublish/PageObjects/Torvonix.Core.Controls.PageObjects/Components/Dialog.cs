@@ -88,7 +88,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <returns>True if the element was clicked, false otherwise</returns>
         public bool ClickElement(string text)
         {
-            IWebElement element = RootElement.FindElement(By.XPath(".//*[contains(text(), '" + text + "')]"));
+            IWebElement element = RootElement.FindElement(By.XPath(".//*[contains(text(), " + EscapeXPathText(text) + ")]"));
             if (element != null)
             {
                 Click(element);

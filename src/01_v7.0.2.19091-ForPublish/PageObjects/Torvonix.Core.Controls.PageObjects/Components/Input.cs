@@ -65,7 +65,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 if (type == null)
                 {
                     RootElement.FindElement(By.CssSelector("input")).Clear();
-                    RootElement.FindElement(By.CssSelector("input")).SendKeys(value.ToString());
+                    RootElement.FindElement(By.CssSelector("input")).SendKeys(Convert.ToString(value, CultureInfo.InvariantCulture));
                     return;
                 }
 

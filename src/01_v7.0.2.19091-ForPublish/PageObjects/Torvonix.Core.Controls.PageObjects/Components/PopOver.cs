@@ -55,16 +55,9 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             get
             {
-                try
-                {
-                    IWebElement body = Driver.FindElement(By.TagName("body"));
-                    string popoverId = PopOverId;
-                    return WaitFor(By.CssSelector(string.Format(".torvonix-core-controls-popover-body[data-id={0}]", popoverId)), body);
-                }
-                catch (Exception)
-                {
-                    return null;
-                }
+                IWebElement body = Driver.FindElement(By.TagName("body"));
+                string popoverId = PopOverId;
+                return WaitFor(By.CssSelector(string.Format(".torvonix-core-controls-popover-body[data-id={0}]", popoverId)), body);
             }
         }
 

@@ -190,7 +190,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             if (LastCreateEditStep != null)
             {
-                if (IsStepDisplayed(LastCreateEditStep, 5) != null && RootElement.FindElement(By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']")) != null && RootElement.FindElement(By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']")).Displayed)
+                if (IsStepDisplayed(LastCreateEditStep, 5) != null && FunctionUtil.GetElementOrNull(RootElement, By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']")) != null && FunctionUtil.GetElementOrNull(RootElement, By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']")).Displayed)
                 {
                     ClickNextButton();
                 }
@@ -318,7 +318,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 By locator = By.CssSelector($"torvonix-core-controls-wizard-step[step-id='{attrValue}']");
                 new WebDriverWait(Driver, seconds != -1 ? new TimeSpan(0, 0, seconds) : DefaultTimeout).Until(ExpectedConditions.ElementExists(locator));
                 var element = RootElement.FindElement(locator);
-                if (element.Displayed)
+                if (!element.Displayed)
                 {
                     return null;
                 }

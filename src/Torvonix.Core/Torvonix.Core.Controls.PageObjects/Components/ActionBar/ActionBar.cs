@@ -110,7 +110,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <returns>Returns true if button exists</returns>
         public bool CheckIfButtonExists(string buttonId)
         {
-            return ElementExistsInDom(By.CssSelector(ActionButton.SelectorWithButtonId(buttonId)));
+            return ElementExistsInDom(By.CssSelector(ActionButton.SelectorWithButtonId(buttonId) + ", " + ActionButton.Selector + "[data-tag=\"" + buttonId + "\"]"));
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <returns>Returns true if group exists</returns>
         public bool CheckIfActionGroupExists(string groupId)
         {
-            return ElementExistsInDom(By.CssSelector(ActionGroup.SelectorWithButtonId(groupId)));
+            return ElementExistsInDom(By.CssSelector(ActionGroup.SelectorWithButtonId(groupId) + ", " + ActionGroup.Selector + "[data-tag=\"" + groupId + "\"]"));
         }
 
         /// <summary>

@@ -85,9 +85,14 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// </summary>
         public virtual void Load()
         {
+            Buttons.Clear();
+
             foreach (ActionButtonGroupButton button in CreatePageObjects<ActionButtonGroupButton>(DropdownContainer))
             {
-                Buttons.Add(button.ButtonId, button);
+                if (button.ButtonId != null)
+                {
+                    Buttons.Add(button.ButtonId, button);
+                }
             }
         }
 

@@ -51,7 +51,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                     .FindElement(By.CssSelector(domButtonElementName))
                     .GetAttribute(styleAttributeName)
                     .Split(';')
-                    .FirstOrDefault(e => e.StartsWith(colorHolder))
+                    .FirstOrDefault(e => e.Trim().StartsWith(colorHolder))
                     ?.Replace(colorHolder, string.Empty)
                     ?.Trim();
             }

@@ -32,7 +32,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                         value = !string.IsNullOrEmpty(valueStr) ? long.Parse(valueStr) : 0;
                         break;
                     case TypeCode.Decimal:
-                        value = !string.IsNullOrEmpty(valueStr) ? decimal.Parse(valueStr) : 0;
+                        value = !string.IsNullOrEmpty(valueStr) ? decimal.Parse(valueStr, CultureInfo.InvariantCulture) : 0;
                         break;
                     default:
                         throw new NotImplementedException($"Spinner doesn't support {typeof(T).FullName} type");
@@ -44,7 +44,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 			{
                 IWebElement spinnerInput = RootElement.FindElement(By.CssSelector("input"));
                 spinnerInput.Clear();
-                spinnerInput.SendKeys(value.ToString());
+                spinnerInput.SendKeys(Convert.ToString(value, CultureInfo.InvariantCulture));
 			}
         }
 		public T Step { get { return ParseStringValue(RootElement.FindElement(By.CssSelector("input")).GetAttribute("data-step")); } }
@@ -105,7 +105,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 					value = !string.IsNullOrEmpty(valueStr) ? long.Parse(valueStr) : 0;
 					break;
 				case TypeCode.Decimal:
-					value = !string.IsNullOrEmpty(valueStr) ? decimal.Parse(valueStr) : 0;
+					value = !string.IsNullOrEmpty(valueStr) ? decimal.Parse(valueStr, CultureInfo.InvariantCulture) : 0;
 					break;
 				default:
 					throw new NotImplementedException($"Spinner doesn't support {typeof(T).FullName} type");

@@ -9,7 +9,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
     {
         public static string Selector => "torvonix-core-controls-treeView";
 
-        public string SelectedLeaf => WaitForClickable(By.CssSelector("div[class='leaf selected'")).GetAttribute("leaf-title");
+        public string SelectedLeaf => WaitForClickable(By.CssSelector("div[class='leaf selected']")).GetAttribute("leaf-title");
 
         public TreeView(PageContext context) : base(context)
         {

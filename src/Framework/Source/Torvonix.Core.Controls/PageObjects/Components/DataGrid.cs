@@ -160,7 +160,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 {
                     tableIndex = 1;
                 }
-                return new DataGridRow(RootElement.FindElement(By.XPath($".//tbody[{tableIndex}]/tr[{index}]")));
+                return new DataGridRow(RootElement.FindElement(By.XPath($"(.//tbody)[{tableIndex}]/tr[{index}]")));
             });
         }
 
@@ -305,7 +305,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 tableIndex = 1;
             }
             WaitForGridDataToLoad();
-            return RootElement.FindElements(By.XPath($"(.//tbody[{tableIndex}])//tr")).ToList().Count;
+            return RootElement.FindElements(By.XPath($"((.//tbody)[{tableIndex}])//tr")).ToList().Count;
         }
 
         /// <summary>

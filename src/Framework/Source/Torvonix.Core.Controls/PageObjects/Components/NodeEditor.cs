@@ -103,7 +103,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         public IWebElement Click(IWebElement element = null)
         {
             var actions = new Actions(Driver);
-            actions.MoveToElement(element).Build().Perform();
+            actions.MoveToElement(element ?? RootElement).Build().Perform();
 
             return base.Click(element);
         }
