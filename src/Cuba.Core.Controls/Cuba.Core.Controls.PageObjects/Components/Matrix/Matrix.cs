@@ -163,7 +163,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                     foreach (IWebElement childColGroup in childColGroups)
                     {
                         var matrixColGroup = new MatrixColumnGroup();
-                        matrixColGroup.Title = ElementExistsInDom(childColGroup, By.CssSelector("div.matrix-head-column-group-title")) ? childColGroup.FindElement(By.CssSelector("div.matrix-head-column-group-title")).Text : "";
+                        matrixColGroup.Title = FunctionUtil.GetElementOrNull(childColGroup, By.CssSelector("div.matrix-head-column-group-title"))?.Text ?? "";
                         ReadOnlyCollection<IWebElement> childCols = childColGroup.FindElements(By.CssSelector("div.matrix-head-column-group-content div.matrix-head-column-group-column"));
                         if (childCols != null && childCols.Count > 0)
                         {
