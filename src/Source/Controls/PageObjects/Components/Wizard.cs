@@ -190,7 +190,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             if (LastCreateEditStep != null)
             {
-                if (IsStepDisplayed(LastCreateEditStep, 5) != null && FunctionUtil.GetElementOrNull(RootElement, By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']")) != null && FunctionUtil.GetElementOrNull(RootElement, By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']")).Displayed)
+                if (IsStepDisplayed(LastCreateEditStep, 5) != null && FunctionUtil.GetElementOrNull(RootElement, By.CssSelector("torvonix-core-controls-wizard-footer *[data-action='next']"))?.Displayed == true)
                 {
                     ClickNextButton();
                 }
