@@ -33,7 +33,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             }
             set
             {
-                IWebElement InputAreaElement = WaitFor(By.CssSelector("textarea.inputarea"), RootElement);
+                IWebElement inputAreaElement = WaitFor(By.CssSelector("textarea.inputarea"), RootElement);
 
                 //TORVONIX-17835: Code Editor exists a supersearch bug that auto bracket just worked in the typing way.
                 //so we go with character by character typing and remove the auto generated bracket.
@@ -43,29 +43,28 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                     //Well, Can omit the 2nd click if the cursor is already focus in the inputarea.
                     this.Click();
 
-                    InputAreaElement.SendKeys(Keys.Control + "a");
-                    InputAreaElement.SendKeys(Keys.Delete);
+                    inputAreaElement.SendKeys(Keys.Control + "a");
+                    inputAreaElement.SendKeys(Keys.Delete);
                 }
 
                 if (value == null || value.Equals(""))
                 {
-                    InputAreaElement.SendKeys("");
+                    inputAreaElement.SendKeys("");
 
                     return;
                 }
 
                 foreach (Char c in value)
                 {
-                    string sc = c.ToString();
-                    InputAreaElement.SendKeys(sc);
+                    inputAreaElement.SendKeys(c.ToString());
 
                     if (c == '#')
                     {
-                        InputAreaElement.SendKeys(Keys.Escape);
+                        inputAreaElement.SendKeys(Keys.Escape);
                     }
                     else if (c == '(' || c == '[' || c == '{')
                     {
-                        InputAreaElement.SendKeys(Keys.Delete);
+                        inputAreaElement.SendKeys(Keys.Delete);
                     }
                 }
 
@@ -99,9 +98,9 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 
         public void SendValueAtOnce(string value)
         {
-            IWebElement InputAreaElement = WaitFor(By.CssSelector("textarea.inputarea"));
+            IWebElement inputAreaElement = WaitFor(By.CssSelector("textarea.inputarea"));
 
-            InputAreaElement.SendKeys(value);
+            inputAreaElement.SendKeys(value);
         }
 
         public List<string> GetMonacoDocumentationList()
