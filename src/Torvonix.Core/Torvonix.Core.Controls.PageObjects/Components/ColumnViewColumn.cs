@@ -51,8 +51,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <returns>ColumnViewRow pageobject</returns>
         public T GetColumnViewRow(int index)
         {
-            T row = this.CreatePageObject<T>(typeof(T), index: index);
-            return row;
+            return this.CreatePageObject<T>(typeof(T), index: index);
         }
 
         /// <summary>
@@ -63,8 +62,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         public T GetColumnViewRow(string name)
         {
             IWebElement rowElement = this.WaitFor(By.XPath($".//torvonix-core-controls-columnviewrow[contains(.,'{name}')]"));
-            T row = this.CreatePageObject<T>(typeof(T), rowElement.FindElement(By.XPath("..")));
-            return row;
+            return this.CreatePageObject<T>(typeof(T), rowElement.FindElement(By.XPath("..")));
         }
 
         /// <summary>
