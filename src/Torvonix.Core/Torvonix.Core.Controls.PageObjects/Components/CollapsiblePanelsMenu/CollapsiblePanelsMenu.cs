@@ -75,7 +75,6 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <param name="id">the Section ID</param>
         public void ToogleSection(string id)
         {
-            var section = getSection(id);
             getSectionHeader(id).Click();
         }
 
