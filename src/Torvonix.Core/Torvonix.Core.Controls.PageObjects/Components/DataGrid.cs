@@ -46,7 +46,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var actions = new Actions(Driver);
             actions.MoveToElement(RootElement).Perform();
 
-            var checkBox = WaitFor(drvr => RootElement.FindElement(By.CssSelector(".checkbox-inline .icheckbox_minimal")));
+            var checkBox = WaitFor(driver => RootElement.FindElement(By.CssSelector(".checkbox-inline .icheckbox_minimal")));
             var target = WaitForClickable(checkBox);
 
             var action = new Actions(Driver);
@@ -58,7 +58,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var actions = new Actions(Driver);
             actions.MoveToElement(RootElement).Perform();
 
-            var targetRow = WaitFor(drvr => {
+            var targetRow = WaitFor(driver => {
                 var rows = RootElement.FindElements(By.CssSelector(".k-grid-content tr"));
                 if (rows.Count() <= index) return null;
                 return rows[index];
@@ -137,7 +137,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             for(var index = 0; index < rows.Length; index++)
             {
-                var rowElement = WaitFor(drvr => RootElement.FindElements(By.CssSelector(".k-grid-content tr"))[rows[index]]);
+                var rowElement = WaitFor(driver => RootElement.FindElements(By.CssSelector(".k-grid-content tr"))[rows[index]]);
                 var action = new Actions(Driver);
                 action.MoveToElement(rowElement)
                       .KeyDown(Keys.Control)
