@@ -73,7 +73,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             Click(RootElement.FindElement(By.CssSelector("span > i.icon-core-st-sm-calendar")));
             WebDriverWait wait = new WebDriverWait(Driver, DefaultTimeout);
-            Click(wait.Until(Driver => Driver.FindElement(By.CssSelector(".bootstrap-datetimepicker-widget td[class='day']"))));
+            Click(wait.Until(driver => driver.FindElement(By.CssSelector(".bootstrap-datetimepicker-widget td[class='day']"))));
             Click(RootElement.FindElement(By.CssSelector("input")));
         }
         /// <summary>
@@ -82,7 +82,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         public void SelectTomorrowDate()
         {
             Click(RootElement.FindElement(By.CssSelector("span > i.icon-core-st-sm-calendar")));
-            IWebElement trDay = new WebDriverWait(Driver, DefaultTimeout).Until(Driver => Driver.FindElement(By.CssSelector(".bootstrap-datetimepicker-widget td.day.current")));
+            IWebElement trDay = new WebDriverWait(Driver, DefaultTimeout).Until(driver => driver.FindElement(By.CssSelector(".bootstrap-datetimepicker-widget td.day.current")));
             Click(trDay.FindElement(By.XPath(".//following-sibling::td | .//../following-sibling::tr/td[1]")));
             Click(RootElement.FindElement(By.CssSelector("input")));
         }
