@@ -1,5 +1,4 @@
 using System;
-using System.Collections.ObjectModel;
 using System.Linq;
 using Torvonix.Core.PageObjects;
 using OpenQA.Selenium;
@@ -363,8 +362,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var previousPageButton = RootElement.FindElements(By.CssSelector("div.k-pager-wrap > a.k-link")).ToList();
             if (previousPageButton.Count >= 2)
             {
-                var previousPageButtonReadOnly = new ReadOnlyCollection<IWebElement>(previousPageButton);
-                previousPageButtonReadOnly[1].Click();
+                previousPageButton[1].Click();
                 return true;
             }
             return false;
@@ -380,8 +378,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 .FindElements(By.CssSelector("div.k-pager-wrap > a.k-link")).ToList();
             if (nextPageButton.Count >= 3)
             {
-                var nextPageButtonReadOnly = new ReadOnlyCollection<IWebElement>(nextPageButton);
-                nextPageButtonReadOnly[2].Click();
+                nextPageButton[2].Click();
                 return true;
             }
             return false;
