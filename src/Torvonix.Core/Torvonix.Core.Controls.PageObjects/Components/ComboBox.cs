@@ -125,7 +125,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             var dropdown = Open();
             var itemToSelect = WaitForClickable(by, dropdown);
-            string itemText = itemToSelect.Text.ToString();
+            string itemText = itemToSelect.Text;
             if (SelectedValue == itemText)
             {
                 Close();
