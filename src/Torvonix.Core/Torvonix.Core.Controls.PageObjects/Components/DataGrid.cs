@@ -1,5 +1,4 @@
 using System;
-using System.Collections.ObjectModel;
 using System.Linq;
 using Torvonix.Core.PageObjects;
 using OpenQA.Selenium;
@@ -46,7 +45,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var actions = new Actions(Driver);
             actions.MoveToElement(RootElement).Perform();
 
-            var checkBox = WaitFor(drvr => RootElement.FindElement(By.CssSelector(".checkbox-inline .icheckbox_minimal")));
+            var checkBox = WaitFor(driver => RootElement.FindElement(By.CssSelector(".checkbox-inline .icheckbox_minimal")));
             var target = WaitForClickable(checkBox);
 
             var action = new Actions(Driver);
@@ -58,7 +57,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var actions = new Actions(Driver);
             actions.MoveToElement(RootElement).Perform();
 
-            var targetRow = WaitFor(drvr => {
+            var targetRow = WaitFor(driver => {
                 var rows = RootElement.FindElements(By.CssSelector(".k-grid-content tr"));
                 if (rows.Count() <= index) return null;
                 return rows[index];
@@ -137,7 +136,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             for(var index = 0; index < rows.Length; index++)
             {
-                var rowElement = WaitFor(drvr => RootElement.FindElements(By.CssSelector(".k-grid-content tr"))[rows[index]]);
+                var rowElement = WaitFor(driver => RootElement.FindElements(By.CssSelector(".k-grid-content tr"))[rows[index]]);
                 var action = new Actions(Driver);
                 action.MoveToElement(rowElement)
                       .KeyDown(Keys.Control)
@@ -363,8 +362,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             var previousPageButton = RootElement.FindElements(By.CssSelector("div.k-pager-wrap > a.k-link")).ToList();
             if (previousPageButton.Count >= 2)
             {
-                var previousPageButtonReadOnly = new ReadOnlyCollection<IWebElement>(previousPageButton);
-                previousPageButtonReadOnly[1].Click();
+                previousPageButton[1].Click();
                 return true;
             }
             return false;
@@ -380,8 +378,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 .FindElements(By.CssSelector("div.k-pager-wrap > a.k-link")).ToList();
             if (nextPageButton.Count >= 3)
             {
-                var nextPageButtonReadOnly = new ReadOnlyCollection<IWebElement>(nextPageButton);
-                nextPageButtonReadOnly[2].Click();
+                nextPageButton[2].Click();
                 return true;
             }
             return false;
