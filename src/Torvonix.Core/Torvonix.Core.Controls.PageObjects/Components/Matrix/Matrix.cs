@@ -69,11 +69,11 @@ namespace Torvonix.Core.Controls.PageObjects.Components
             foreach (IWebElement colGroup in RootElement.FindElements(By.CssSelector("div.matrix-head-right-panel div.matrix-head-column-group")))
             {
                 //Get Column Group Title
-                string ColumGroupTitle = "";
+                string columnGroupTitle = "";
 
                 if (ElementExistsInDom(colGroup, By.CssSelector("div.matrix-head-column-group-title")))
                 {
-                    ColumGroupTitle = colGroup.FindElement(By.CssSelector("div.matrix-head-column-group-title")).Text;
+                    columnGroupTitle = colGroup.FindElement(By.CssSelector("div.matrix-head-column-group-title")).Text;
                 }
 
                 //Get Columns inside group
@@ -86,7 +86,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                     columnData[j] = allColumsInsideColGroup[j].Text;
                 }
 
-                allColumns.Add(new KeyValuePair<string, string[]>(ColumGroupTitle, columnData));
+                allColumns.Add(new KeyValuePair<string, string[]>(columnGroupTitle, columnData));
             }
 
             return allColumns;
