@@ -39,8 +39,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         /// <returns>The list of items</returns>
         private List<IWebElement> getItemsContent(string className, bool includeClass)
         {
-            List<IWebElement> items = new List<IWebElement>();
-            items = this.getItemsWithWithoutClass(className, includeClass);
+            List<IWebElement> items = this.getItemsWithWithoutClass(className, includeClass);
             List<IWebElement> itemsContent = new List<IWebElement>();
             if (items != null)
             {
