@@ -201,7 +201,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 {
                     return WaitFor((IWebDriver _) =>
                     {
-                        return toast.TryWaitFor(ToastType.Error, waitToToastDisappear, new TimeSpan(0, 0, 10)) || WaitForErrorMessageToLoad(new TimeSpan(0, 0, 10));
+                        return toast.TryWaitFor(ToastType.Error, waitToToastDisappear, DefaultTimeout) || WaitForErrorMessageToLoad(DefaultTimeout);
                     });
                 }
             }
