@@ -111,7 +111,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
 
             Click(RootElement.FindElement(By.CssSelector(".torvonix-core-controls-panelBar-body .torvonix-core-controls-panelBar-item[data-id='" + subMenuId + "']")));
 
-            wait.Until(RootElement => RootElement.FindElement(By.CssSelector(".torvonix-core-controls-panelBar-body")));
+            wait.Until(driver => driver.FindElement(By.CssSelector(".torvonix-core-controls-panelBar-body")));
         }
 
         /// <summary>
