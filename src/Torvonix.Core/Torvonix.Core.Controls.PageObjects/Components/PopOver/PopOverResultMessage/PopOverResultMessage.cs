@@ -59,7 +59,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             if (!timeout.HasValue) timeout = this.DefaultTimeout;
 
-            WaitFor(ParentElement => { return this.HasErrors(); }, timeout.Value);
+            WaitFor(_ => { return this.HasErrors(); }, timeout.Value);
         }
 
         /// <summary>
