@@ -26,10 +26,10 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         public string Value
         {
             get { return RootElement.FindElement(By.CssSelector("input")).GetAttribute("value"); }
-            set { var _input = RootElement.FindElement(By.CssSelector("input"));
-                WaitForClickable(_input);
-                _input.Clear();
-                _input.SendKeys(value.ToString());
+            set { var input = RootElement.FindElement(By.CssSelector("input"));
+                WaitForClickable(input);
+                input.Clear();
+                input.SendKeys(value.ToString());
                 Thread.Sleep(300);
             }
         }
