@@ -62,7 +62,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         public void ClickScrollSpySection(string sectionName)
         {
             IWebElement element =  RootElement.FindElements(By.XPath(scrollspyItemsPath))
-                                 .FirstOrDefault(_ => _.GetAttribute("textContent") == sectionName);
+                                 .FirstOrDefault(link => link.GetAttribute("textContent") == sectionName);
             if (element != null)
                 Click(element);
         }
