@@ -105,24 +105,22 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         {
             var rec = WaitFor(By.CssSelector("div[class='torvonix-core-controls-timeline-main-container']"));
             var timeLine = Convert.ToInt32(rec.GetAttribute("timeline-step"));
-            var Mover = StepLength;
+            var mover = StepLength;
             switch (timeLine)
             {
                 case 0:
                 case 1:
-                    Mover = Mover;
                     break;
                 case 2:
-                    Mover = Mover * 7;
+                    mover = mover * 7;
                     break;
                 case 3:
-                    Mover = Mover * 32;
+                    mover = mover * 32;
                     break;
                 default:
-                    Mover = Mover;
                     break;
             }
-            var offset = Mover * steps * (direction == TimeLineWindowMovementDirection.Left ? -1 : 1);
+            var offset = mover * steps * (direction == TimeLineWindowMovementDirection.Left ? -1 : 1);
             var action = new Actions(Driver);
             action.ClickAndHold(rec)
                   .MoveByOffset(offset, 0)
