@@ -104,9 +104,9 @@ namespace Torvonix.Core.Controls.PageObjects.Components
         public void MoveWindow (int steps, TimeLineWindowMovementDirection direction)
         {
             var rec = WaitFor(By.CssSelector("div[class='torvonix-core-controls-timeline-main-container']"));
-            var timeLine = Convert.ToInt32(rec.GetAttribute("timeline-step"));
+            var timelineStep = Convert.ToInt32(rec.GetAttribute("timeline-step"));
             var mover = StepLength;
-            switch (timeLine)
+            switch (timelineStep)
             {
                 case 0:
                 case 1:
