@@ -26,7 +26,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 {
 
                     case TypeCode.Int32:
-                        value = (int)(!string.IsNullOrEmpty(valueStr) ? int.Parse(valueStr, NumberStyles.Number, CultureInfo.InvariantCulture) : 0);
+                        value = !string.IsNullOrEmpty(valueStr) ? int.Parse(valueStr, NumberStyles.Number, CultureInfo.InvariantCulture) : 0;
                         break;
                     case TypeCode.Int64:
                         value = !string.IsNullOrEmpty(valueStr) ? long.Parse(valueStr) : 0;
