@@ -360,19 +360,19 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 switch (result)
                 {
                     case Result.Success:
-                        wait.Until((ParentElement) => RootElement.FindElement((By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area"))));
+                        wait.Until(_ => RootElement.FindElement((By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area"))));
                         break;
 
                     case Result.Error:
-                        wait.Until((ParentElement) => RootElement.FindElement((By.CssSelector("torvonix-core-controls-result-message .alert-danger"))));
+                        wait.Until(_ => RootElement.FindElement((By.CssSelector("torvonix-core-controls-result-message .alert-danger"))));
                         break;
 
                     case Result.Info:
-                        wait.Until((ParentElement) => RootElement.FindElement((By.CssSelector("torvonix-core-controls-result-message .alert-info"))));
+                        wait.Until(_ => RootElement.FindElement((By.CssSelector("torvonix-core-controls-result-message .alert-info"))));
                         break;
 
                     case Result.Warning:
-                        wait.Until((ParentElement) => RootElement.FindElement((By.CssSelector("torvonix-core-controls-result-message .alert-warning"))));
+                        wait.Until(_ => RootElement.FindElement((By.CssSelector("torvonix-core-controls-result-message .alert-warning"))));
                         break;
 
                     default:
@@ -401,19 +401,19 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 switch (result)
                 {
                     case Result.Success:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area")));
                         return RootElement.FindElement(By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area")).Text;
 
                     case Result.Error:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-danger")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-danger")));
                         return RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-danger")).Text;
 
                     case Result.Info:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-info")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-info")));
                         return RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-info")).Text;
 
                     case Result.Warning:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-warning")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-warning")));
                         return RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-warning")).Text;
 
                     default:
@@ -440,7 +440,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                 switch (result)
                 {
                     case Result.Success:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area")));
                         var success = RootElement.FindElements(By.CssSelector("torvonix-core-business-controls-resultmessageentitylink .block-area"));
                         for (int i = 0; i < success.Count; i++)
                         {
@@ -450,7 +450,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                         return resultMessages;
 
                     case Result.Error:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-danger")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-danger")));
                         var danger = RootElement.FindElements(By.CssSelector("torvonix-core-controls-result-message .alert-danger"));
 
                         for (int i = 0; i < danger.Count; i++)
@@ -461,7 +461,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                         return resultMessages;
 
                     case Result.Info:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-info")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-info")));
                         var info = RootElement.FindElements(By.CssSelector("torvonix-core-controls-result-message .alert-info"));
                         for (int i = 0; i < info.Count; i++)
                         {
@@ -471,7 +471,7 @@ namespace Torvonix.Core.Controls.PageObjects.Components
                         return resultMessages;
 
                     case Result.Warning:
-                        wait.Until((ParentElement) => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-warning")));
+                        wait.Until(_ => RootElement.FindElement(By.CssSelector("torvonix-core-controls-result-message .alert-warning")));
                         var warning = RootElement.FindElements(By.CssSelector("torvonix-core-controls-result-message .alert-warning"));
                         for (int i = 0; i < warning.Count; i++)
                         {
