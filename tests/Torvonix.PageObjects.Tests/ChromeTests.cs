@@ -23,7 +23,6 @@ namespace Torvonix.PageObjects.Tests
 
         private ActionBar Bar(int index = 0) => new ActionBar(browser.Context(ActionBar.Selector, index));
 
-        // Job 28
         [Fact]
         public void ActionBarClicksButtonsSplitButtonsMoreActionsAndHidesLabelsFromItsRightClickMenu()
         {
@@ -92,7 +91,6 @@ namespace Torvonix.PageObjects.Tests
             Assert.Null(Bar(1).OpenContextMenu());
         }
 
-        // Job 29
         [Fact]
         public void BasePageAndWidgetShowTheirTitlesAndFoldTheirActionBars()
         {
@@ -154,7 +152,6 @@ namespace Torvonix.PageObjects.Tests
             Assert.Equal("option:Open:Reports\nslider:Alerts", Log);
         }
 
-        // Job 30
         private long TopInSections(string sectionId) => (long)Script(
             "var s = document.querySelector('torvonix-core-controls-page-sections');" +
             "return Math.round(s.querySelector('[section-id=' + arguments[0] + ']').getBoundingClientRect().top - s.getBoundingClientRect().top);", sectionId);
@@ -245,7 +242,6 @@ namespace Torvonix.PageObjects.Tests
             Assert.False(browser.Driver.FindElement(By.CssSelector("torvonix-core-controls-optionsExpander div.content")).Displayed);
         }
 
-        // Job 31
         [Fact]
         public void DraggingTheSplitBarMovesWidthFromOnePaneToTheOther()
         {
