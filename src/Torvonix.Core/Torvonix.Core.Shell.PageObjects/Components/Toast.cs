@@ -17,7 +17,7 @@ namespace Torvonix.Core.Shell.PageObjects.Components
         {
             try
             {
-                WaitFor(GetLocator(type), timeout.HasValue && timeout.HasValue ? timeout.Value : DefaultTimeout);
+                WaitFor(GetLocator(type), timeout.HasValue ? timeout.Value : DefaultTimeout);
                 if (waitToDisappear)
                 {
                     WaitToDisappear();
